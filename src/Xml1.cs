@@ -65,8 +65,8 @@ public class Xml1
 	public static string GetXml1( Items data )
 	{
 		XmlDocument	doc = new XmlDocument();
-		XmlNode xmlDelc = doc.CreateXmlDeclaration("1.0", "UTF-8", string.Empty);
-		doc.AppendChild( xmlDelc );
+		XmlNode xmlDecl = doc.CreateXmlDeclaration("1.0", "UTF-8", string.Empty);
+		doc.AppendChild( xmlDecl );
 		XmlElement p_ele = doc.CreateElement( "root" );
 		AddXml1( doc, p_ele, data);
 		doc.AppendChild(p_ele);
